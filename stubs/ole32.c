@@ -1,0 +1,274 @@
+/*
+ * Stand-in for the COM runtime's activation (CoCreateInstance, which Mono calls from "ole32.dll")
+ * and for the native media library behind VHMediaCOMLib. Not the real library: NDI enumeration
+ * reads its sources from VH_NDI_SOURCES, the overlay lock only keeps the handle, and the audio
+ * filters keep their typed properties in memory without processing sound.
+ */
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef int32_t HRESULT;
+typedef uint16_t *BSTR;
+typedef struct { uint32_t d1; uint16_t d2, d3; uint8_t d4[8]; } GUID;
+
+#define S_OK 0
+#define E_NOTIMPL ((HRESULT) 0x80004001)
+#define E_NOINTERFACE ((HRESULT) 0x80004002)
+#define E_POINTER ((HRESULT) 0x80004003)
+#define E_INVALIDARG ((HRESULT) 0x80070057)
+#define REGDB_E_CLASSNOTREG ((HRESULT) 0x80040154)
+
+static const GUID IID_IUnknown = {0x00000000, 0x0000, 0x0000, {0xC0, 0, 0, 0, 0, 0, 0, 0x46}};
+static const GUID IID_INdiEnum = {0x4EB20683, 0x6B68, 0x46FB, {0x9F, 0xA0, 0x23, 0x76, 0xAD, 0x01, 0x2E, 0x11}};
+static const GUID IID_IOverlayLock = {0x92ECA94C, 0xB2BC, 0x40F1, {0xB9, 0xD2, 0x94, 0xF3, 0xDF, 0x6E, 0x9E, 0x65}};
+static const GUID IID_IVHCOMConfigMap = {0x6F521300, 0xA740, 0x43AB, {0xBE, 0xA2, 0xBD, 0x3D, 0x62, 0xCC, 0x39, 0x8D}};
+static const GUID CLSID_NdiSource = {0x789D0C00, 0x3FE5, 0x4F86, {0x8C, 0x8B, 0x48, 0x33, 0x7E, 0x86, 0x62, 0x8E}};
+static const GUID CLSID_OverlayLock = {0xB312F784, 0xE2A1, 0x4F99, {0x8F, 0x2A, 0x0B, 0x12, 0x46, 0x3E, 0x31, 0xDC}};
+static const GUID CLSID_VHAudioDSP = {0x61B5180C, 0xCF9D, 0x40C1, {0x9E, 0x86, 0x2F, 0xEA, 0x84, 0x87, 0x94, 0x81}};
+static const GUID CLSID_VHAudioDelay = {0xC723ED1E, 0xC0C8, 0x4FE6, {0xA5, 0xA4, 0x49, 0x31, 0x94, 0x30, 0x3D, 0xB6}};
+static const GUID CLSID_VHAudioGain = {0xB1367E5A, 0x7B46, 0x44F8, {0xB8, 0xDD, 0xAE, 0xA9, 0x73, 0x56, 0x1E, 0x75}};
+
+/* Every object starts with this: its vtable, its reference count, the one interface it answers
+ * beside IUnknown, and what to free with it. */
+typedef struct Obj Obj;
+struct Obj { void **vt; long refs; const GUID *iid; void (*done)(Obj *); };
+
+static HRESULT QueryInterface(Obj *o, const GUID *iid, void **ppv)
+{
+    if (memcmp(iid, &IID_IUnknown, sizeof *iid) && memcmp(iid, o->iid, sizeof *iid)) {
+        *ppv = NULL;
+        return E_NOINTERFACE;
+    }
+    __atomic_add_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+    *ppv = o;
+    return S_OK;
+}
+
+static uint32_t AddRef(Obj *o) { return __atomic_add_fetch(&o->refs, 1, __ATOMIC_SEQ_CST); }
+
+static uint32_t Release(Obj *o)
+{
+    long n = __atomic_sub_fetch(&o->refs, 1, __ATOMIC_SEQ_CST);
+    if (n == 0) {
+        if (o->done)
+            o->done(o);
+        free(o);
+    }
+    return n;
+}
+
+static HRESULT NotImpl(void) { return E_NOTIMPL; }
+
+#define IUNKNOWN (void *) QueryInterface, (void *) AddRef, (void *) Release
+#define IDISPATCH IUNKNOWN, (void *) NotImpl, (void *) NotImpl, (void *) NotImpl, (void *) NotImpl
+
+static Obj *New(size_t size, void **vt, const GUID *iid, void (*done)(Obj *))
+{
+    Obj *o = calloc(1, size);
+    o->vt = vt;
+    o->refs = 1;
+    o->iid = iid;
+    o->done = done;
+    return o;
+}
+
+/* In BSTRs are UTF-16 with a 0 word; this gives a malloc'd UTF-8 copy ("" for a null BSTR). */
+static char *Utf8(const uint16_t *s)
+{
+    size_t n = 0;
+    while (s && s[n])
+        n++;
+    char *r = malloc(3 * n + 1), *p = r;
+    for (size_t i = 0; i < n; i++) {
+        uint32_t c = s[i];
+        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
+            c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+        if (c < 0x80)
+            *p++ = c;
+        else if (c < 0x800)
+            *p++ = 0xC0 | c >> 6, *p++ = 0x80 | (c & 0x3F);
+        else if (c < 0x10000)
+            *p++ = 0xE0 | c >> 12, *p++ = 0x80 | (c >> 6 & 0x3F), *p++ = 0x80 | (c & 0x3F);
+        else
+            *p++ = 0xF0 | c >> 18, *p++ = 0x80 | (c >> 12 & 0x3F), *p++ = 0x80 | (c >> 6 & 0x3F), *p++ = 0x80 | (c & 0x3F);
+    }
+    *p = 0;
+    return r;
+}
+
+/* Out BSTRs: malloc'd with a 4-byte byte-length prefix, UTF-16, a 0 word; Mono frees them. */
+static BSTR Bstr(const char *s)
+{
+    size_t len = strlen(s), n = 0;
+    uint32_t *block = malloc(4 + 4 * len + 2);
+    BSTR r = (BSTR) (block + 1);
+    for (const unsigned char *p = (const unsigned char *) s; *p;) {
+        uint32_t c = *p++;
+        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+        c &= more ? 0x3F >> more : 0x7F;
+        for (; more && *p; more--)
+            c = c << 6 | (*p++ & 0x3F);
+        if (c >= 0x10000)
+            r[n++] = 0xD800 + ((c - 0x10000) >> 10), c = 0xDC00 + (c & 0x3FF);
+        r[n++] = c;
+    }
+    r[n] = 0;
+    *block = 2 * n;
+    return r;
+}
+
+/* NDI source enumeration: the network's sources are VH_NDI_SOURCES. */
+typedef struct { Obj o; int started; } Ndi;
+
+static HRESULT EnumStart(Ndi *n) { n->started = 1; return S_OK; }
+static HRESULT EnumStop(Ndi *n) { n->started = 0; return S_OK; }
+
+static HRESULT EnumGetList(Ndi *n, BSTR *list)
+{
+    const char *sources = getenv("VH_NDI_SOURCES");
+    *list = Bstr(n->started && sources ? sources : "");
+    return S_OK;
+}
+
+static void *NdiVt[] = {IUNKNOWN, (void *) EnumStart, (void *) EnumStop, (void *) EnumGetList};
+
+/* Overlay lock: keeps the window handle it is given. */
+typedef struct { Obj o; int64_t hwnd; } Lock;
+
+static HRESULT Init(Lock *l, int64_t hwnd)
+{
+    if (!hwnd)
+        return E_INVALIDARG;
+    l->hwnd = hwnd;
+    return S_OK;
+}
+
+static void *LockVt[] = {IDISPATCH, (void *) Init};
+
+/* Audio filters: typed properties by key; a key is found only under the type it was written as. */
+enum { U32, I64, U64, STR, RECT, SIZE, POINT };
+typedef struct Prop { struct Prop *next; char *key; int type; int64_t v[4]; char *str; } Prop;
+typedef struct { Obj o; Prop *props; Obj *map; } Filter;
+
+static Prop *Find(Filter *f, BSTR key, int type, int add)
+{
+    char *k = Utf8(key);
+    Prop *p = f->props;
+    while (p && (p->type != type || strcmp(p->key, k)))
+        p = p->next;
+    if (p || !add) {
+        free(k);
+        return p;
+    }
+    p = calloc(1, sizeof *p);
+    p->key = k;
+    p->type = type;
+    p->next = f->props;
+    return f->props = p;
+}
+
+static HRESULT GetInts(Filter *f, BSTR key, int type, int count, int **out)
+{
+    Prop *p = Find(f, key, type, 0);
+    if (!p)
+        return E_INVALIDARG;
+    for (int i = 0; i < count; i++)
+        *out[i] = (int) p->v[i];
+    return S_OK;
+}
+
+static HRESULT PutInts(Filter *f, BSTR key, int type, int count, const int *in)
+{
+    Prop *p = Find(f, key, type, 1);
+    for (int i = 0; i < count; i++)
+        p->v[i] = in[i];
+    return S_OK;
+}
+
+#define SCALAR(NAME, T, TYPE) \
+    static HRESULT get_##NAME(Filter *f, BSTR key, T *v) \
+    { \
+        Prop *p = Find(f, key, TYPE, 0); \
+        if (!p) \
+            return E_INVALIDARG; \
+        *v = (T) p->v[0]; \
+        return S_OK; \
+    } \
+    static HRESULT set_##NAME(Filter *f, BSTR key, T v) { Find(f, key, TYPE, 1)->v[0] = (int64_t) v; return S_OK; }
+SCALAR(PropertyU32, uint32_t, U32)
+SCALAR(Property64, int64_t, I64)
+SCALAR(PropertyU64, uint64_t, U64)
+
+static HRESULT get_PropertyStr(Filter *f, BSTR key, BSTR *v)
+{
+    Prop *p = Find(f, key, STR, 0);
+    if (!p)
+        return E_INVALIDARG;
+    *v = Bstr(p->str);
+    return S_OK;
+}
+
+static HRESULT set_PropertyStr(Filter *f, BSTR key, BSTR v)
+{
+    Prop *p = Find(f, key, STR, 1);
+    free(p->str);
+    p->str = Utf8(v);
+    return S_OK;
+}
+
+static HRESULT get_PropertyRect(Filter *f, BSTR key, int *l, int *t, int *r, int *b) { return GetInts(f, key, RECT, 4, (int *[]) {l, t, r, b}); }
+static HRESULT put_PropertyRect(Filter *f, BSTR key, int l, int t, int r, int b) { return PutInts(f, key, RECT, 4, (int[]) {l, t, r, b}); }
+static HRESULT get_PropertySize(Filter *f, BSTR key, int *cx, int *cy) { return GetInts(f, key, SIZE, 2, (int *[]) {cx, cy}); }
+static HRESULT put_PropertySize(Filter *f, BSTR key, int cx, int cy) { return PutInts(f, key, SIZE, 2, (int[]) {cx, cy}); }
+static HRESULT get_PropertyPoint(Filter *f, BSTR key, int *x, int *y) { return GetInts(f, key, POINT, 2, (int *[]) {x, y}); }
+static HRESULT put_PropertyPoint(Filter *f, BSTR key, int x, int y) { return PutInts(f, key, POINT, 2, (int[]) {x, y}); }
+
+static HRESULT put_PropertyMap(Filter *f, Obj *map)
+{
+    if (!map)
+        return E_POINTER;
+    ((uint32_t (*)(Obj *)) map->vt[1])(map);
+    if (f->map)
+        ((uint32_t (*)(Obj *)) f->map->vt[2])(f->map);
+    f->map = map;
+    return S_OK;
+}
+
+static void FilterDone(Obj *o)
+{
+    Filter *f = (Filter *) o;
+    if (f->map)
+        ((uint32_t (*)(Obj *)) f->map->vt[2])(f->map);
+    for (Prop *p = f->props, *next; p; p = next) {
+        next = p->next;
+        free(p->key);
+        free(p->str);
+        free(p);
+    }
+}
+
+static void *FilterVt[] = {IDISPATCH,
+    (void *) get_PropertyU32, (void *) set_PropertyU32, (void *) get_Property64, (void *) set_Property64,
+    (void *) get_PropertyU64, (void *) set_PropertyU64, (void *) get_PropertyStr, (void *) set_PropertyStr,
+    (void *) get_PropertyRect, (void *) put_PropertyRect, (void *) get_PropertySize, (void *) put_PropertySize,
+    (void *) get_PropertyPoint, (void *) put_PropertyPoint, (void *) put_PropertyMap};
+
+HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const GUID *iid, void **ppv)
+{
+    Obj *o;
+    if (!memcmp(clsid, &CLSID_NdiSource, sizeof *clsid))
+        o = New(sizeof(Ndi), NdiVt, &IID_INdiEnum, NULL);
+    else if (!memcmp(clsid, &CLSID_OverlayLock, sizeof *clsid))
+        o = New(sizeof(Lock), LockVt, &IID_IOverlayLock, NULL);
+    else if (!memcmp(clsid, &CLSID_VHAudioDSP, sizeof *clsid) || !memcmp(clsid, &CLSID_VHAudioDelay, sizeof *clsid)
+             || !memcmp(clsid, &CLSID_VHAudioGain, sizeof *clsid))
+        o = New(sizeof(Filter), FilterVt, &IID_IVHCOMConfigMap, FilterDone);
+    else {
+        *ppv = NULL;
+        return REGDB_E_CLASSNOTREG;
+    }
+    HRESULT hr = QueryInterface(o, iid, ppv);
+    Release(o);
+    return hr;
+}

@@ -2,11 +2,19 @@
  * Stand-in for the COM runtime's activation (CoCreateInstance, which Mono calls from "ole32.dll")
  * and for the native media library behind VHMediaCOMLib. Not the real library: NDI enumeration
  * reads its sources from VH_NDI_SOURCES, the overlay lock only keeps the handle, and the audio
- * filters keep their typed properties in memory without processing sound.
+ * filters keep their typed properties in memory without processing sound. GetHostObject plays the
+ * host that hands out the overlay layer (a renderer's layer that only keeps its settings, the
+ * cursor read from VH_CURSOR) and the helpers (camera users from /proc, audio pairs from
+ * VH_AUDIO_FOR_VIDEO).
  */
+#include <ctype.h>
+#include <dirent.h>
+#include <limits.h>
 #include <stdint.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
 
 typedef int32_t HRESULT;
 typedef uint16_t *BSTR;
@@ -23,6 +31,9 @@ static const GUID IID_IUnknown = {0x00000000, 0x0000, 0x0000, {0xC0, 0, 0, 0, 0,
 static const GUID IID_INdiEnum = {0x4EB20683, 0x6B68, 0x46FB, {0x9F, 0xA0, 0x23, 0x76, 0xAD, 0x01, 0x2E, 0x11}};
 static const GUID IID_IOverlayLock = {0x92ECA94C, 0xB2BC, 0x40F1, {0xB9, 0xD2, 0x94, 0xF3, 0xDF, 0x6E, 0x9E, 0x65}};
 static const GUID IID_IVHCOMConfigMap = {0x6F521300, 0xA740, 0x43AB, {0xBE, 0xA2, 0xBD, 0x3D, 0x62, 0xCC, 0x39, 0x8D}};
+static const GUID IID_IXSplitGameSourceWebOverlayLayer = {0x709D124C, 0xF003, 0x49C2, {0xBA, 0xBB, 0x45, 0x87, 0xAD, 0xBA, 0x38, 0x93}};
+static const GUID IID_IXSplitGameSourceWebOverlayFrame = {0x9D4C4582, 0xF3D3, 0x4CCF, {0xBD, 0x89, 0xF2, 0xE7, 0x5D, 0x21, 0xC3, 0xA4}};
+static const GUID IID_IXSplitHelpers = {0x701CE257, 0x2A4E, 0x48D2, {0xB9, 0xC8, 0xEC, 0xA9, 0xB1, 0x55, 0x19, 0x6A}};
 static const GUID CLSID_NdiSource = {0x789D0C00, 0x3FE5, 0x4F86, {0x8C, 0x8B, 0x48, 0x33, 0x7E, 0x86, 0x62, 0x8E}};
 static const GUID CLSID_OverlayLock = {0xB312F784, 0xE2A1, 0x4F99, {0x8F, 0x2A, 0x0B, 0x12, 0x46, 0x3E, 0x31, 0xDC}};
 static const GUID CLSID_VHAudioDSP = {0x61B5180C, 0xCF9D, 0x40C1, {0x9E, 0x86, 0x2F, 0xEA, 0x84, 0x87, 0x94, 0x81}};
@@ -34,9 +45,11 @@ static const GUID CLSID_VHAudioGain = {0xB1367E5A, 0x7B46, 0x44F8, {0xB8, 0xDD, 
 typedef struct Obj Obj;
 struct Obj { void **vt; long refs; const GUID *iid; void (*done)(Obj *); };
 
+static int Is(const GUID *a, const GUID *b) { return !memcmp(a, b, sizeof *a); }
+
 static HRESULT QueryInterface(Obj *o, const GUID *iid, void **ppv)
 {
-    if (memcmp(iid, &IID_IUnknown, sizeof *iid) && memcmp(iid, o->iid, sizeof *iid)) {
+    if (!Is(iid, &IID_IUnknown) && !Is(iid, o->iid)) {
         *ppv = NULL;
         return E_NOINTERFACE;
     }
@@ -254,15 +267,145 @@ static void *FilterVt[] = {IDISPATCH,
     (void *) get_PropertyRect, (void *) put_PropertyRect, (void *) get_PropertySize, (void *) put_PropertySize,
     (void *) get_PropertyPoint, (void *) put_PropertyPoint, (void *) put_PropertyMap};
 
+/* Overlay layer: keeps its settings and position; coordinates are mapped against that position. */
+typedef struct { Obj o; int settings[3]; int pos[4]; } Layer;
+
+#define SETTING(NAME, I) \
+    static HRESULT get_##NAME(Layer *l, int *v) { *v = l->settings[I]; return S_OK; } \
+    static HRESULT put_##NAME(Layer *l, int v) { l->settings[I] = v; return S_OK; }
+SETTING(Order, 0)
+SETTING(Visible, 1)
+SETTING(Transparent, 2)
+
+static HRESULT get_Position(Layer *l, int *x, int *y, int *w, int *h)
+{
+    *x = l->pos[0], *y = l->pos[1], *w = l->pos[2], *h = l->pos[3];
+    return S_OK;
+}
+
+static HRESULT put_Position(Layer *l, int x, int y, int w, int h)
+{
+    l->pos[0] = x, l->pos[1] = y, l->pos[2] = w, l->pos[3] = h;
+    return S_OK;
+}
+
+static void *FrameVt[] = {IUNKNOWN};
+
+static HRESULT GetFrame(Layer *l, Obj **frame)
+{
+    *frame = New(sizeof(Obj), FrameVt, &IID_IXSplitGameSourceWebOverlayFrame, NULL);
+    return S_OK;
+}
+
+static HRESULT MapCoordsScreenToOverlay(Layer *l, int *x, int *y)
+{
+    *x -= l->pos[0], *y -= l->pos[1];
+    return S_OK;
+}
+
+/* The cursor is a device: its screen point is VH_CURSOR, "x,y", else 0,0. */
+static HRESULT GetOverlayCursorCoords(Layer *l, int *x, int *y)
+{
+    const char *cursor = getenv("VH_CURSOR");
+    *x = *y = 0;
+    if (cursor)
+        sscanf(cursor, "%d,%d", x, y);
+    return MapCoordsScreenToOverlay(l, x, y);
+}
+
+static HRESULT ChannelMapCoordsScreenToOverlay(Layer *l, BSTR channel, int *x, int *y, int64_t hwndBackup)
+{
+    return channel && *channel ? MapCoordsScreenToOverlay(l, x, y) : E_INVALIDARG;
+}
+
+static HRESULT ChannelGetOverlayCursorCoords(Layer *l, BSTR channel, int *x, int *y, int64_t hwndBackup)
+{
+    return channel && *channel ? GetOverlayCursorCoords(l, x, y) : E_INVALIDARG;
+}
+
+static void *LayerVt[] = {IUNKNOWN, (void *) get_Order, (void *) put_Order, (void *) get_Visible, (void *) put_Visible,
+    (void *) get_Transparent, (void *) put_Transparent, (void *) get_Position, (void *) put_Position, (void *) GetFrame,
+    (void *) MapCoordsScreenToOverlay, (void *) GetOverlayCursorCoords, (void *) ChannelMapCoordsScreenToOverlay,
+    (void *) ChannelGetOverlayCursorCoords};
+
+/* Helpers: a camera moniker is a device path; the list names the processes that hold it open. */
+static HRESULT GetCameraUsedProcessListForMoniker(Obj *h, BSTR moniker, BSTR *list)
+{
+    char *path = Utf8(moniker), *real = realpath(path, NULL), *names = NULL, file[PATH_MAX], link[PATH_MAX], name[64];
+    size_t size;
+    if (!*path) {
+        free(path);
+        return E_INVALIDARG;
+    }
+    FILE *out = open_memstream(&names, &size);
+    DIR *proc = opendir("/proc");
+    for (struct dirent *p; (p = readdir(proc));) {
+        snprintf(file, sizeof file, "/proc/%s/fd", p->d_name);
+        DIR *fds = isdigit(*p->d_name) ? opendir(file) : NULL;
+        int holds = 0;
+        for (struct dirent *f; fds && !holds && (f = readdir(fds));) {
+            snprintf(file, sizeof file, "/proc/%s/fd/%s", p->d_name, f->d_name);
+            ssize_t n = readlink(file, link, sizeof link - 1);
+            holds = n > 0 && (link[n] = 0, !strcmp(link, real ? real : path));
+        }
+        if (fds)
+            closedir(fds);
+        snprintf(file, sizeof file, "/proc/%s/comm", p->d_name);
+        FILE *comm = holds ? fopen(file, "r") : NULL;
+        if (comm && fgets(name, sizeof name, comm))
+            fprintf(out, "%s%.*s", ftell(out) ? "," : "", (int) strcspn(name, "\n"), name);
+        if (comm)
+            fclose(comm);
+    }
+    closedir(proc);
+    fclose(out);
+    *list = Bstr(names);
+    free(names);
+    free(real);
+    free(path);
+    return S_OK;
+}
+
+/* Capture devices are devices: the video=audio pairs, separated by ';', are VH_AUDIO_FOR_VIDEO. */
+static HRESULT GetAssociatedAudioSourceForVideo(Obj *h, BSTR video, BSTR *audio)
+{
+    const char *pairs = getenv("VH_AUDIO_FOR_VIDEO");
+    char *v = Utf8(video), *copy = strdup(pairs ? pairs : ""), *found = "", *eq, *rest;
+    for (char *e = strtok_r(copy, ";", &rest); e; e = strtok_r(NULL, ";", &rest))
+        if ((eq = strchr(e, '=')) && (*eq = 0, !strcmp(e, v))) {
+            found = eq + 1;
+            break;
+        }
+    *audio = Bstr(found);
+    free(copy);
+    free(v);
+    return S_OK;
+}
+
+static void *HelpersVt[] = {IDISPATCH, (void *) GetCameraUsedProcessListForMoniker, (void *) GetAssociatedAudioSourceForVideo};
+
+/* The host's part: hands a caller a new object for the overlay layer's or the helpers' interface. */
+HRESULT GetHostObject(const GUID *iid, void **ppv)
+{
+    if (Is(iid, &IID_IXSplitGameSourceWebOverlayLayer))
+        *ppv = New(sizeof(Layer), LayerVt, iid, NULL);
+    else if (Is(iid, &IID_IXSplitHelpers))
+        *ppv = New(sizeof(Obj), HelpersVt, iid, NULL);
+    else {
+        *ppv = NULL;
+        return E_NOINTERFACE;
+    }
+    return S_OK;
+}
+
 HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const GUID *iid, void **ppv)
 {
     Obj *o;
-    if (!memcmp(clsid, &CLSID_NdiSource, sizeof *clsid))
+    if (Is(clsid, &CLSID_NdiSource))
         o = New(sizeof(Ndi), NdiVt, &IID_INdiEnum, NULL);
-    else if (!memcmp(clsid, &CLSID_OverlayLock, sizeof *clsid))
+    else if (Is(clsid, &CLSID_OverlayLock))
         o = New(sizeof(Lock), LockVt, &IID_IOverlayLock, NULL);
-    else if (!memcmp(clsid, &CLSID_VHAudioDSP, sizeof *clsid) || !memcmp(clsid, &CLSID_VHAudioDelay, sizeof *clsid)
-             || !memcmp(clsid, &CLSID_VHAudioGain, sizeof *clsid))
+    else if (Is(clsid, &CLSID_VHAudioDSP) || Is(clsid, &CLSID_VHAudioDelay) || Is(clsid, &CLSID_VHAudioGain))
         o = New(sizeof(Filter), FilterVt, &IID_IVHCOMConfigMap, FilterDone);
     else {
         *ppv = NULL;

@@ -1,6 +1,7 @@
 /*
  * The interfaces that the creatable classes implement, their coclass interfaces (so that new works
- * on the interface name too), and the two interfaces that are only passed around as pointers.
+ * on the interface name too), and the two interfaces that are only passed around as pointers: the
+ * caller's property map, given to put_PropertyMap, and the overlay frame, returned by GetFrame.
  * Member order is slot order: vtable-bound ones start after IUnknown, dual ones after IDispatch.
  */
 namespace VHMediaCOMLib
@@ -36,9 +37,6 @@ namespace VHMediaCOMLib
     {
     }
 
-    /// <summary>
-    /// The string-keyed typed property accessors of the three audio filter classes.
-    /// </summary>
     [ComImport, Guid("6F521300-A740-43AB-BEA2-BD3D62CC398D"), TypeLibType(0x10c0)]
     public interface IVHCOMConfigMap
     {
@@ -90,17 +88,11 @@ namespace VHMediaCOMLib
     {
     }
 
-    /// <summary>
-    /// Handed to put_PropertyMap; the caller implements it.
-    /// </summary>
     [ComImport, Guid("E3BDE0A7-016F-49F9-8739-77C20CD2E929"), InterfaceType((short) 1)]
     public interface IVHCOMPropertyMap
     {
     }
 
-    /// <summary>
-    /// Returned by IXSplitGameSourceWebOverlayLayer.GetFrame.
-    /// </summary>
     [ComImport, Guid("9D4C4582-F3D3-4CCF-BD89-F2E75D21C3A4"), InterfaceType((short) 1)]
     public interface IXSplitGameSourceWebOverlayFrame
     {

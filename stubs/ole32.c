@@ -1,19 +1,23 @@
 /*
  * Stand-in for the COM runtime's activation (CoCreateInstance, which Mono calls from "ole32.dll")
- * and for the native media library behind VHMediaCOMLib. Not the real library: NDI enumeration
- * reads its sources from VH_NDI_SOURCES, the overlay lock only keeps the handle, and the audio
- * filters keep their typed properties in memory without processing sound. GetHostObject plays the
- * host that hands out the overlay layer (a renderer's layer that only keeps its settings, the
- * cursor read from VH_CURSOR) and the helpers (camera users from /proc, audio pairs from
- * VH_AUDIO_FOR_VIDEO).
+ * and for the native media library and its host, not the real ones: NDI sources come from
+ * VH_NDI_SOURCES, the overlay lock and layer only keep what they are given, the audio filters keep
+ * typed properties without processing sound, the cursor is VH_CURSOR, camera users come from /proc,
+ * audio pairs from VH_AUDIO_FOR_VIDEO, and the ping tester times real TCP connects.
  */
 #include <ctype.h>
 #include <dirent.h>
+#include <errno.h>
 #include <limits.h>
+#include <netdb.h>
+#include <poll.h>
+#include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
+#include <time.h>
 #include <unistd.h>
 
 typedef int32_t HRESULT;
@@ -34,6 +38,7 @@ static const GUID IID_IVHCOMConfigMap = {0x6F521300, 0xA740, 0x43AB, {0xBE, 0xA2
 static const GUID IID_IXSplitGameSourceWebOverlayLayer = {0x709D124C, 0xF003, 0x49C2, {0xBA, 0xBB, 0x45, 0x87, 0xAD, 0xBA, 0x38, 0x93}};
 static const GUID IID_IXSplitGameSourceWebOverlayFrame = {0x9D4C4582, 0xF3D3, 0x4CCF, {0xBD, 0x89, 0xF2, 0xE7, 0x5D, 0x21, 0xC3, 0xA4}};
 static const GUID IID_IXSplitHelpers = {0x701CE257, 0x2A4E, 0x48D2, {0xB9, 0xC8, 0xEC, 0xA9, 0xB1, 0x55, 0x19, 0x6A}};
+static const GUID IID_IXSplitPingTester = {0xF4D7F09D, 0x001F, 0x4035, {0x85, 0xA8, 0x8F, 0x64, 0x42, 0x16, 0x44, 0x7E}};
 static const GUID CLSID_NdiSource = {0x789D0C00, 0x3FE5, 0x4F86, {0x8C, 0x8B, 0x48, 0x33, 0x7E, 0x86, 0x62, 0x8E}};
 static const GUID CLSID_OverlayLock = {0xB312F784, 0xE2A1, 0x4F99, {0x8F, 0x2A, 0x0B, 0x12, 0x46, 0x3E, 0x31, 0xDC}};
 static const GUID CLSID_VHAudioDSP = {0x61B5180C, 0xCF9D, 0x40C1, {0x9E, 0x86, 0x2F, 0xEA, 0x84, 0x87, 0x94, 0x81}};
@@ -73,6 +78,9 @@ static uint32_t Release(Obj *o)
 
 static HRESULT NotImpl(void) { return E_NOTIMPL; }
 
+/* Calls AddRef (slot 1) or Release (slot 2) of an object that may live on the other side. */
+#define CALL(o, slot) ((uint32_t (*)(Obj *)) (o)->vt[slot])(o)
+
 #define IUNKNOWN (void *) QueryInterface, (void *) AddRef, (void *) Release
 #define IDISPATCH IUNKNOWN, (void *) NotImpl, (void *) NotImpl, (void *) NotImpl, (void *) NotImpl
 
@@ -97,14 +105,10 @@ static char *Utf8(const uint16_t *s)
         uint32_t c = s[i];
         if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
             c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-        if (c < 0x80)
-            *p++ = c;
-        else if (c < 0x800)
-            *p++ = 0xC0 | c >> 6, *p++ = 0x80 | (c & 0x3F);
-        else if (c < 0x10000)
-            *p++ = 0xE0 | c >> 12, *p++ = 0x80 | (c >> 6 & 0x3F), *p++ = 0x80 | (c & 0x3F);
-        else
-            *p++ = 0xF0 | c >> 18, *p++ = 0x80 | (c >> 12 & 0x3F), *p++ = 0x80 | (c >> 6 & 0x3F), *p++ = 0x80 | (c & 0x3F);
+        int more = c < 0x80 ? 0 : c < 0x800 ? 1 : c < 0x10000 ? 2 : 3;
+        *p++ = more ? (0xFF << (7 - more) & 0xFF) | c >> 6 * more : c;
+        while (more--)
+            *p++ = 0x80 | (c >> 6 * more & 0x3F);
     }
     *p = 0;
     return r;
@@ -241,9 +245,9 @@ static HRESULT put_PropertyMap(Filter *f, Obj *map)
 {
     if (!map)
         return E_POINTER;
-    ((uint32_t (*)(Obj *)) map->vt[1])(map);
+    CALL(map, 1);
     if (f->map)
-        ((uint32_t (*)(Obj *)) f->map->vt[2])(f->map);
+        CALL(f->map, 2);
     f->map = map;
     return S_OK;
 }
@@ -252,7 +256,7 @@ static void FilterDone(Obj *o)
 {
     Filter *f = (Filter *) o;
     if (f->map)
-        ((uint32_t (*)(Obj *)) f->map->vt[2])(f->map);
+        CALL(f->map, 2);
     for (Prop *p = f->props, *next; p; p = next) {
         next = p->next;
         free(p->key);
@@ -384,13 +388,182 @@ static HRESULT GetAssociatedAudioSourceForVideo(Obj *h, BSTR video, BSTR *audio)
 
 static void *HelpersVt[] = {IDISPATCH, (void *) GetCameraUsedProcessListForMoniker, (void *) GetAssociatedAudioSourceForVideo};
 
-/* The host's part: hands a caller a new object for the overlay layer's or the helpers' interface. */
+/* Ping tester: each test, by Id, times TCP connects to its URL's host and port on a thread of its own. */
+typedef struct Pinger Pinger;
+typedef struct Test {
+    struct Test *next;
+    Pinger *pinger;
+    char *id, host[256], port[16];
+    int timeout, interval, stop, joined;
+    pthread_t thread;
+    uint32_t count, last, errors, errorLast, sum, min, max, jitterSum;
+} Test;
+struct Pinger { Obj o; Test *tests; pthread_mutex_t lock; pthread_cond_t wake; };
+
+/* One connect: gives its round trip in milliseconds, and sets *err to 0 or the errno of the failure. */
+static uint32_t Connect(Test *t, int *err)
+{
+    struct addrinfo hints = {.ai_socktype = SOCK_STREAM}, *ai;
+    struct timespec a, b;
+    socklen_t len = sizeof *err;
+    if (getaddrinfo(t->host, t->port, &hints, &ai)) {
+        *err = EHOSTUNREACH; /* getaddrinfo sets no errno: a host that can't be resolved can't be reached */
+        return 0;
+    }
+    clock_gettime(CLOCK_MONOTONIC, &a);
+    int s = socket(ai->ai_family, SOCK_STREAM | SOCK_NONBLOCK, 0);
+    struct pollfd pfd = {s, POLLOUT, 0};
+    *err = 0;
+    if (connect(s, ai->ai_addr, ai->ai_addrlen) && errno != EINPROGRESS)
+        *err = errno;
+    else if (poll(&pfd, 1, t->timeout) < 1)
+        *err = ETIMEDOUT;
+    else
+        getsockopt(s, SOL_SOCKET, SO_ERROR, err, &len);
+    clock_gettime(CLOCK_MONOTONIC, &b);
+    close(s);
+    freeaddrinfo(ai);
+    return (b.tv_sec - a.tv_sec) * 1000 + (b.tv_nsec - a.tv_nsec) / 1000000;
+}
+
+static void *Run(void *arg)
+{
+    Test *t = arg;
+    Pinger *p = t->pinger;
+    pthread_mutex_lock(&p->lock);
+    do {
+        pthread_mutex_unlock(&p->lock);
+        int err;
+        uint32_t ms = Connect(t, &err);
+        pthread_mutex_lock(&p->lock);
+        if (err)
+            t->errors++, t->errorLast = err;
+        else {
+            if (t->count)
+                t->jitterSum += ms > t->last ? ms - t->last : t->last - ms;
+            t->min = !t->count || ms < t->min ? ms : t->min;
+            t->max = ms > t->max ? ms : t->max;
+            t->count++, t->sum += ms, t->last = ms;
+        }
+        if (!t->interval)
+            break;
+        struct timespec until;
+        clock_gettime(CLOCK_REALTIME, &until);
+        until.tv_sec += t->interval / 1000 + (until.tv_nsec + t->interval % 1000 * 1000000L) / 1000000000;
+        until.tv_nsec = (until.tv_nsec + t->interval % 1000 * 1000000L) % 1000000000;
+        while (!t->stop && pthread_cond_timedwait(&p->wake, &p->lock, &until) != ETIMEDOUT)
+            ;
+    } while (!t->stop);
+    pthread_mutex_unlock(&p->lock);
+    return NULL;
+}
+
+static Test *FindTest(Pinger *p, BSTR id)
+{
+    char *k = Utf8(id);
+    Test *t = p->tests;
+    while (t && strcmp(t->id, k))
+        t = t->next;
+    free(k);
+    return t;
+}
+
+static void Halt(Test *t)
+{
+    pthread_mutex_lock(&t->pinger->lock);
+    t->stop = 1;
+    pthread_cond_broadcast(&t->pinger->wake);
+    pthread_mutex_unlock(&t->pinger->lock);
+    if (!t->joined)
+        pthread_join(t->thread, NULL);
+    t->joined = 1;
+}
+
+/* The port comes from the URL, else from its scheme; Timeout and interval are milliseconds. */
+static HRESULT Start(Pinger *p, BSTR id, BSTR url, int timeout, int interval)
+{
+    char *u = Utf8(url), *host = strstr(u, "://");
+    const char *port = !strncasecmp(u, "http:", 5) ? "80" : !strncasecmp(u, "https:", 6) ? "443" : !strncasecmp(u, "rtmp:", 5) ? "1935" : "";
+    Test *t = calloc(1, sizeof *t), *old = FindTest(p, id);
+    host = host ? host + 3 : u;
+    size_t n = strcspn(host, ":/"), len = strlen(port);
+    if (host[n] == ':')
+        port = host + n + 1, len = strcspn(port, "/");
+    snprintf(t->host, sizeof t->host, "%.*s", (int) n, host);
+    snprintf(t->port, sizeof t->port, "%.*s", (int) len, port);
+    free(u);
+    if (!*t->host || !*t->port) {
+        free(t);
+        return E_INVALIDARG;
+    }
+    t->pinger = p, t->timeout = timeout, t->interval = interval;
+    if (old) {
+        Halt(old);
+        t->next = old->next, t->id = old->id;
+        *old = *t;
+        free(t);
+        t = old;
+    } else {
+        t->id = Utf8(id), t->next = p->tests;
+        p->tests = t;
+    }
+    pthread_create(&t->thread, NULL, Run, t);
+    return S_OK;
+}
+
+/* Stop ends the pinging and keeps the stats readable. */
+static HRESULT Stop(Pinger *p, BSTR id)
+{
+    Test *t = FindTest(p, id);
+    if (!t)
+        return E_INVALIDARG;
+    Halt(t);
+    return S_OK;
+}
+
+static HRESULT GetStats(Pinger *p, BSTR id, uint32_t *count, uint32_t *last, uint32_t *errors, uint32_t *errorLast,
+    uint32_t *sum, uint32_t *min, uint32_t *max, float *avg, float *jitter)
+{
+    Test *t = FindTest(p, id);
+    if (!t)
+        return E_INVALIDARG;
+    pthread_mutex_lock(&p->lock);
+    *count = t->count, *last = t->last, *errors = t->errors, *errorLast = t->errorLast;
+    *sum = t->sum, *min = t->min, *max = t->max;
+    *avg = t->count ? (float) t->sum / t->count : 0;
+    *jitter = t->count > 1 ? (float) t->jitterSum / (t->count - 1) : 0;
+    pthread_mutex_unlock(&p->lock);
+    return S_OK;
+}
+
+static void PingerDone(Obj *o)
+{
+    Pinger *p = (Pinger *) o;
+    for (Test *t = p->tests, *next; t; t = next) {
+        next = t->next;
+        Halt(t);
+        free(t->id);
+        free(t);
+    }
+    pthread_mutex_destroy(&p->lock);
+    pthread_cond_destroy(&p->wake);
+}
+
+static void *PingerVt[] = {IUNKNOWN, (void *) Start, (void *) Stop, (void *) GetStats};
+
+/* The host's part: hands a caller a new overlay layer, helpers or ping tester object, by interface. */
 HRESULT GetHostObject(const GUID *iid, void **ppv)
 {
     if (Is(iid, &IID_IXSplitGameSourceWebOverlayLayer))
         *ppv = New(sizeof(Layer), LayerVt, iid, NULL);
     else if (Is(iid, &IID_IXSplitHelpers))
         *ppv = New(sizeof(Obj), HelpersVt, iid, NULL);
+    else if (Is(iid, &IID_IXSplitPingTester)) {
+        Pinger *p = (Pinger *) New(sizeof(Pinger), PingerVt, iid, PingerDone);
+        pthread_mutex_init(&p->lock, NULL);
+        pthread_cond_init(&p->wake, NULL);
+        *ppv = p;
+    }
     else {
         *ppv = NULL;
         return E_NOINTERFACE;

@@ -9,7 +9,7 @@ namespace VHMediaCOMLib
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    [ComImport, Guid("4EB20683-6B68-46FB-9FA0-2376AD012E11"), InterfaceType((short) 1)]
+    [ComImport, Guid("4EB20683-6B68-46FB-9FA0-2376AD012E11"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface INdiEnum
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -25,7 +25,7 @@ namespace VHMediaCOMLib
     {
     }
 
-    [ComImport, Guid("92ECA94C-B2BC-40F1-B9D2-94F3DF6E9E65"), TypeLibType(0x10c0)]
+    [ComImport, Guid("92ECA94C-B2BC-40F1-B9D2-94F3DF6E9E65"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface IOverlayLock
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
@@ -37,7 +37,7 @@ namespace VHMediaCOMLib
     {
     }
 
-    [ComImport, Guid("6F521300-A740-43AB-BEA2-BD3D62CC398D"), TypeLibType(0x10c0)]
+    [ComImport, Guid("6F521300-A740-43AB-BEA2-BD3D62CC398D"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface IVHCOMConfigMap
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(202), SpecialName]
@@ -88,12 +88,12 @@ namespace VHMediaCOMLib
     {
     }
 
-    [ComImport, Guid("E3BDE0A7-016F-49F9-8739-77C20CD2E929"), InterfaceType((short) 1)]
+    [ComImport, Guid("E3BDE0A7-016F-49F9-8739-77C20CD2E929"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IVHCOMPropertyMap
     {
     }
 
-    [ComImport, Guid("9D4C4582-F3D3-4CCF-BD89-F2E75D21C3A4"), InterfaceType((short) 1)]
+    [ComImport, Guid("9D4C4582-F3D3-4CCF-BD89-F2E75D21C3A4"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IXSplitGameSourceWebOverlayFrame
     {
     }

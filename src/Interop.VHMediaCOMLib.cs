@@ -14,12 +14,12 @@ namespace VHMediaCOMLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Bound through the vtable (ComInterfaceType value 1, IUnknown-based), so member order must
+    /// Bound through the vtable (InterfaceIsIUnknown), so member order must
     /// match the native interface exactly; inserting, removing or reordering a member shifts every
     /// later slot and calls the wrong native method. Order, Visible and Transparent are plain int
     /// properties, so flags travel as integers rather than bool.
     /// </summary>
-    [ComImport, Guid("709D124C-F003-49C2-BABB-4587ADBA3893"), InterfaceType((short) 1)]
+    [ComImport, Guid("709D124C-F003-49C2-BABB-4587ADBA3893"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IXSplitGameSourceWebOverlayLayer
     {
         [DispId(1)]
@@ -79,7 +79,7 @@ namespace VHMediaCOMLib
     /// Carries no InterfaceType attribute, so the runtime treats it as dual by default. The DispId
     /// values give the dispatch identifiers used for late-bound calls.
     /// </summary>
-    [ComImport, Guid("701CE257-2A4E-48D2-B9C8-ECA9B155196A"), TypeLibType(0x10c0)]
+    [ComImport, Guid("701CE257-2A4E-48D2-B9C8-ECA9B155196A"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface IXSplitHelpers
     {
         /// <summary>
@@ -97,7 +97,7 @@ namespace VHMediaCOMLib
     /// and GetStats all address a test by the caller-chosen Id string, so later calls must pass the
     /// same Id that was given to Start.
     /// </summary>
-    [ComImport, Guid("F4D7F09D-001F-4035-85A8-8F644216447E"), InterfaceType((short) 1)]
+    [ComImport, Guid("F4D7F09D-001F-4035-85A8-8F644216447E"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IXSplitPingTester
     {
         /// <summary>
@@ -123,7 +123,7 @@ namespace VHMediaCOMLib
     /// ClassInterfaceType.None exposes only the listed interfaces, and the extern members have no
     /// managed body.
     /// </summary>
-    [ComImport, Guid("789D0C00-3FE5-4F86-8C8B-48337E86628E"), TypeLibType((short) 2), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, Guid("789D0C00-3FE5-4F86-8C8B-48337E86628E"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class NdiSourceClass : INdiEnum, NdiSource
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -142,7 +142,7 @@ namespace VHMediaCOMLib
     /// Created with new like the enumeration class. Init takes the window handle as a 64-bit long,
     /// so convert an IntPtr with ToInt64() on every platform.
     /// </summary>
-    [ComImport, TypeLibType((short) 2), Guid("B312F784-E2A1-4F99-8F2A-0B12463E31DC"), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("B312F784-E2A1-4F99-8F2A-0B12463E31DC"), ClassInterface(ClassInterfaceType.None)]
     public class OverlayLockClass : IOverlayLock, OverlayLock
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
@@ -155,7 +155,7 @@ namespace VHMediaCOMLib
     /// type (U32, 64, U64, Str). Rect, Size and Point instead use separate DispIds for get and put
     /// and pass several values.
     /// </summary>
-    [ComImport, Guid("61B5180C-CF9D-40C1-9E86-2FEA84879481"), TypeLibType((short) 2), ClassInterface(ClassInterfaceType.None)]
+    [ComImport, Guid("61B5180C-CF9D-40C1-9E86-2FEA84879481"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class VHAudioDSPClass : IVHCOMConfigMap, VHAudioDSP
     {
         /// <summary>
@@ -215,7 +215,7 @@ namespace VHMediaCOMLib
     /// object created, differs. All three filter classes implement the same config interface, so
     /// any member change must be made in every one of them.
     /// </summary>
-    [ComImport, Guid("C723ED1E-C0C8-4FE6-A5A4-493194303DB6"), ClassInterface(ClassInterfaceType.None), TypeLibType((short) 2)]
+    [ComImport, Guid("C723ED1E-C0C8-4FE6-A5A4-493194303DB6"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class VHAudioDelayClass : IVHCOMConfigMap, VHAudioDelay
     {
         [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(202)]
@@ -255,7 +255,7 @@ namespace VHMediaCOMLib
     /// Third filter class with the same accessors. Its attributes are listed in a different order,
     /// which has no effect on binding.
     /// </summary>
-    [TypeLibType((short) 2), Guid("B1367E5A-7B46-44F8-B8DD-AEA973561E75"), ComImport, ClassInterface(ClassInterfaceType.None)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("B1367E5A-7B46-44F8-B8DD-AEA973561E75"), ComImport, ClassInterface(ClassInterfaceType.None)]
     public class VHAudioGainClass : IVHCOMConfigMap, VHAudioGain
     {
         [DispId(202), MethodImpl(MethodImplOptions.InternalCall), SpecialName]

@@ -101,12 +101,12 @@ namespace VHMediaCOMLib
     public interface IXSplitPingTester
     {
         /// <summary>
-        /// Timeout defaults to 1000 (0x3e8) and interval to 0, with no units stated here. As C#
+        /// Timeout defaults to 1000 and interval to 0, with no units stated here. As C#
         /// optional parameters these defaults are compiled into every call site, so changing them
         /// requires rebuilding the callers.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void Start([In, MarshalAs(UnmanagedType.BStr)] string Id, [In, MarshalAs(UnmanagedType.BStr)] string Url, [In] int Timeout = 0x3e8, [In] int interval = 0);
+        void Start([In, MarshalAs(UnmanagedType.BStr)] string Id, [In, MarshalAs(UnmanagedType.BStr)] string Url, [In] int Timeout = 1000, [In] int interval = 0);
         [MethodImpl(MethodImplOptions.InternalCall)]
         void Stop([In, MarshalAs(UnmanagedType.BStr)] string Id);
         /// <summary>

@@ -17,14 +17,12 @@ static class Program
 
         var ndi = new NdiSource();
         ndi.EnumStart();
-        string sources;
-        ndi.EnumGetList(out sources);
+        ndi.EnumGetList(out string sources);
         ndi.EnumStop();
         Console.WriteLine("NDI sources: " + sources);
 
         Guid iid = typeof(IXSplitGameSourceWebOverlayLayer).GUID;
-        IntPtr p;
-        Marshal.ThrowExceptionForHR(GetHostObject(ref iid, out p));
+        Marshal.ThrowExceptionForHR(GetHostObject(ref iid, out IntPtr p));
         var layer = (IXSplitGameSourceWebOverlayLayer) Marshal.GetObjectForIUnknown(p);
         Marshal.Release(p);
         layer.put_Position(100, 50, 1280, 720);
